@@ -12,6 +12,12 @@ namespace NORRATRA.AudioManager {
 		public AudioChannel_Enum channel;
 	}
 
+	public enum AudioChannelType {
+		SINGLE_SOURCE_LOOP,
+		SINGLE_SOURCE_NO_LOOP,
+		MULTI_SOURCE
+	}
+
 	[System.Serializable]
 	public class AudioChannelList {
 		public string channelName;
