@@ -17,7 +17,7 @@ public class Scene
 
 public static class Program
 {
-    public const float lifeTime = 0.5f, speed = 2f, growth = 1f, glassInterval = 0.2f;
+    public const float lifeTime = 0.5f, speed = 2f, growth = 1.5f, glassInterval = 0.2f;
 
     // A silent placeholder: the game's sound files are not part of this code.
     public static AudioClip Clip(string _name, float _seconds) => AudioClip.Create(_name, (int)(_seconds * 44100), 1, 44100, false);
