@@ -124,6 +124,7 @@ public class AudioManagerTests
         AudioManager.SetChannelVolume(AudioChannel_Enum.SFX, 0.9f);
         Assert.Equal(new[] { 0.3f, 0.9f, 0.3f }, new[] { reserved.volume, playing.volume, outside.volume });
         Assert.Same(reserved, AudioManager.Play(AudioClip_Enum.WOOD_IMPACT));
+        Assert.Contains("Cannot reserve single source channel", Frames.Capture(() => Assert.Null(AudioManager.ReserveSrc(AudioChannel_Enum.BGM))));
     }
 
     [Fact]

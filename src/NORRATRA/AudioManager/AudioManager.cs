@@ -141,8 +141,7 @@ namespace NORRATRA.AudioManager {
         }
 
 		/// <summary>
-		/// On a single source channel Reserve returns null, and setting volume on that null source
-		/// throws.
+		/// On a single source channel Reserve refuses, and the null is handed back like a refused Play.
 		/// </summary>
 		public static AudioSource ReserveSrc(AudioChannel_Enum _channel) {
 			AbstractAudioChannel _ac = AudioManager.Instance.getChannel(_channel);
@@ -152,8 +151,10 @@ namespace NORRATRA.AudioManager {
 				_src = _ac.Reserve();
 				// Reserved sources are pulled out of the pool, so they get the channel volume here
 				// and later through OnVolumeChange.
-				_src.volume = _ac.volume;
-				_src.spatialBlend = 0f;
+				if(_src != null) {
+					_src.volume = _ac.volume;
+					_src.spatialBlend = 0f;
+				}
 			}
 			return _src;
 		}
