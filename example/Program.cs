@@ -78,10 +78,10 @@ public static class Program
 
     static void Set(object _target, string _field, object _value)
     {
-        Type type = _target.GetType();
-        while (type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic) == null)
-            type = type.BaseType;
-        type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(_target, _value);
+        FieldInfo field = null;
+        for (Type type = _target.GetType(); field == null; type = type.BaseType)
+            field = type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic);
+        field.SetValue(_target, _value);
     }
 
     static void Main()
