@@ -37,16 +37,15 @@ public static class LeanTween
     {
         internal readonly List<LTDescr> tweens = new List<LTDescr>();
 
-        // Every tween takes its step first; those that ended then complete, once, and are dropped.
+        // Each tween takes its step in turn; one that ended completes at once and is dropped.
         void Update()
         {
             foreach (LTDescr tween in tweens.ToList())
             {
                 tween.passed += Time.deltaTime;
                 tween.onUpdate(tween.from + (tween.to - tween.from) * Math.Min(tween.passed / tween.time, 1));
-            }
-            foreach (LTDescr tween in tweens.Where(t => t.passed >= t.time).ToList())
-            {
+                if (tween.passed < tween.time)
+                    continue;
                 tweens.Remove(tween);
                 tween.onComplete?.Invoke();
             }

@@ -70,18 +70,21 @@ public class AudioManagerTests
     [Fact]
     public void VoiceCrossfadeRampsBothWaysThenStopsTheOldSource()
     {
-        AudioClip next = Program.Clip("Next", 5);
+        AudioClip next = Program.Clip("Next", 2);
         AudioSource old = AudioManager.Play(Program.Clip("Old", 5), AudioChannel_Enum.VOICE);
         AudioSource src = AudioManager.Play(next, AudioChannel_Enum.VOICE, 1f);
         Frames.Run(0.5f);
         Assert.Equal(0.5f, src.volume, 0.02f);
         Assert.Equal(0.5f, old.volume, 0.02f);
         Assert.True(old.isPlaying);
+        Assert.Null(AudioManager.Play(Program.Clip("Third", 5), AudioChannel_Enum.VOICE));
         Frames.Run(0.55f);
         Assert.False(old.isPlaying);
         Assert.True(src.isPlaying);
         Assert.Equal(1f, src.volume);
         Assert.Null(AudioManager.Play(next, AudioChannel_Enum.VOICE));
+        Frames.Run(1f);
+        Assert.True(AudioManager.Play(next, AudioChannel_Enum.VOICE).isPlaying);
     }
 
     [Fact]

@@ -173,8 +173,9 @@ namespace NORRATRA.AudioManager {
 		}
 
 		/// <summary>
-		/// Replaying the current clip is refused and returns null, so music is not restarted when
-		/// the same track is requested again.
+		/// Replaying the clip that is still playing is refused and returns null, so music is not
+		/// restarted when the same track is requested again. So is any clip while a crossfade keeps
+		/// both sources busy.
 		/// </summary>
 		public override AudioSource Play(AudioClip clip, float fadeTime = 0f) {
             if (clip == null)
@@ -182,12 +183,15 @@ namespace NORRATRA.AudioManager {
                 return null;
             }
 
-            if (this.activeSource != null && this.activeSource.clip == clip) {
+            if (this.activeSource != null && this.activeSource.isPlaying && this.activeSource.clip == clip) {
                 Debug.Log("Cannot play the same clip");
                 return null;
             }
 
 			AudioSource src = GetSource();
+			if(src == null) {
+				return null;
+			}
             src.volume = volume;
 			src.clip = clip;
 			src.loop = isLooping;
@@ -207,8 +211,9 @@ namespace NORRATRA.AudioManager {
 				});
 
 				if(this.activeSource != null) {
+					AudioSource oldSource = this.activeSource;
 					LeanTween.value(AudioManager.Instance.gameObject, (float value) => {
-						this.activeSource.volume = value;
+						oldSource.volume = value;
 					}, this.volume, 0f, fadeTime);
 				}
 			} else {
