@@ -78,7 +78,6 @@ namespace NORRATRA.AudioManager {
 		}
 
 		public static AudioSource Play(AudioClip clip, AudioChannel_Enum c, float fadeTime = 0f) {
-			AudioManager am = AudioManager.Instance;
 			AudioSource _src = null;
 
 			AbstractAudioChannel _channel = AudioManager.Instance.getChannel(c);
